@@ -140,10 +140,11 @@ public class XlfResourceProcessor : IResourceProcessor
                 if (value is not null)
                 {
                     var targetElement = _element.OwnerDocument!.CreateElement("target", _element.NamespaceURI);
-                    targetElement.InnerXml = value;
                     // The new target is placed right after source, where the XLIFF schema expects
-                    // it.
+                    // it, before its content is parsed, so inline elements take the document's
+                    // namespace.
                     _element.InsertAfter(targetElement, SourceNode);
+                    targetElement.InnerXml = value;
                 }
             }
         }
