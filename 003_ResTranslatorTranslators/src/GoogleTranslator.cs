@@ -50,15 +50,15 @@ public class GoogleTranslator : ITranslator
 
         var result = "";
         var translated = false;
-        // Each attempt waits at most 60 seconds; a slower call is abandoned and the next host is
-        // tried.
+        // Each attempt waits at most 60 seconds; a slower or failed call is abandoned and the next
+        // host is tried.
         int timeout = 60000;
         int attempts = 0;
         while (!translated)
         {
             attempts++;
             var t = _translators.Next.TranslateLiteAsync(MainGlossary.SubstituteWithPatterns(text), _srcLng, _dstLng);
-            if (await Task.WhenAny(t, Task.Delay(timeout)) == t)
+            if (await Task.WhenAny(t, Task.Delay(timeout)) == t && t.IsCompletedSuccessfully)
             {
                 // An empty or null merged translation counts as a failure and triggers another
                 // attempt.

@@ -10,7 +10,7 @@ namespace Res.Tests;
 
 public class ConverterTests : TempFolderTest
 {
-    private const string Video = "v1\tTitle\tdesc\tabc;First {0};def;Second";
+    private const string Video = "v1\tTitle\tdesc\tabc;First {0};def;Second {1}";
 
     private static readonly Assembly Converter = typeof(ConverterOptions).Assembly;
 
@@ -30,7 +30,7 @@ public class ConverterTests : TempFolderTest
             "Key|EN|DE|FR",
             "Hello|Hi [0]|=GOOGLETRANSLATE(B2,\"en\",\"de\")|=GOOGLETRANSLATE(B2,\"en\",\"fr\")",
             "Video|2|0|First [0]|=GOOGLETRANSLATE(B3,\"en\",\"de\")|=GOOGLETRANSLATE(B3,\"en\",\"fr\")",
-            "Video|2|1|Second|=GOOGLETRANSLATE(B4,\"en\",\"de\")|=GOOGLETRANSLATE(B4,\"en\",\"fr\")",
+            "Video|2|1|Second [0]|=GOOGLETRANSLATE(B4,\"en\",\"de\")|=GOOGLETRANSLATE(B4,\"en\",\"fr\")",
             "Name|Dear [0]|=GOOGLETRANSLATE(B5,\"en\",\"de\")|=GOOGLETRANSLATE(B5,\"en\",\"fr\")"
         ], rows);
     }
@@ -46,7 +46,7 @@ public class ConverterTests : TempFolderTest
             ["Key", "EN", "DE", "FR"],
             ["Hello", "Hi [0]", "Hallo [0]", "Salut [0]"],
             ["Video|2|0", "First [0]", "Erste [0]", "Premier [0]"],
-            ["Video|2|1", "Second", "Zweite", "Seconde"],
+            ["Video|2|1", "Second [0]", "Zweite [0]", "Seconde [0]"],
             ["Name", "Dear [0]", "Liebe [0]", "Cher [0]"]
         ];
         using (var workbook = new HSSFWorkbook())
@@ -67,7 +67,7 @@ public class ConverterTests : TempFolderTest
             ["Hello"] = "Hallo {0}",
             ["Name"] = "Liebe {_USER_NAME_}",
             ["Ref"] = "{Hello}",
-            ["Video"] = "v1\tTitle\tdesc\tabc;Erste {0};def;Zweite"
+            ["Video"] = "v1\tTitle\tdesc\tabc;Erste {0};def;Zweite {1}"
         }, new ResxResourceProcessor().ReadExistingTranslations(PathOf("strings.DE.resx")));
         Assert.Throws<ArgumentException>(() => Run(Converter, "-m", "ReadTable", "-r", resource, "-t", table, "-d", "es"));
     }

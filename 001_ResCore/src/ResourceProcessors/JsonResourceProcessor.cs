@@ -13,7 +13,8 @@ public class JsonResourceProcessor : IResourceProcessor
         new Writer(translationFile);
 
     public IDictionary<string, string> ReadSourceStrings(string sourceFile) =>
-        new Dictionary<string, string>(GetObjectValues(LoadObjectFromFile(sourceFile)));
+        new Dictionary<string, string>(GetObjectValues(LoadObjectFromFile(sourceFile) ??
+                                                       throw new FileNotFoundException($"Could not find file '{sourceFile}'.", sourceFile)));
 
     public IDictionary<string, string> ReadExistingTranslations(string translationFile)
     {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Res.Converter.KeyValueProcessors
 {
@@ -21,8 +22,8 @@ namespace Res.Converter.KeyValueProcessors
 
         public IEnumerable<KeyValuePair<string, string>> EnumerateResourceValues(IEnumerable<KeyValuePair<string, string>> values)
         {
-            // Table values use the same order as resource values, so later processors see keys and
-            // text already changed by earlier ones.
+            // Later processors see keys and text already changed by earlier ones; table values undo
+            // them in reverse order.
             foreach (var processor in _processors)
                 values = processor.EnumerateResourceValues(values);
             return values;
@@ -31,8 +32,16 @@ namespace Res.Converter.KeyValueProcessors
         public IEnumerable<KeyValuePair<string, string>> EnumerateTableValues(IEnumerable<KeyValuePair<string, string>> values,
             IDictionary<string, string> sourceStrings)
         {
-            foreach (var processor in _processors)
-                values = processor.EnumerateTableValues(values, sourceStrings);
+            // Undone in reverse order, each processor given the source strings as it saw them on
+            // export, so split parts are decoded on their own before they are joined.
+            for (var i = _processors.Length - 1; i >= 0; i--)
+            {
+                var seenStrings = sourceStrings.AsEnumerable();
+                for (var j = 0; j < i; j++)
+                    seenStrings = _processors[j].EnumerateResourceValues(seenStrings);
+                values = _processors[i].EnumerateTableValues(values, seenStrings.ToDictionary(pair => pair.Key, pair => pair.Value));
+            }
+
             return values;
         }
     }
