@@ -34,13 +34,13 @@ namespace Res.Converter.KeyValueProcessors
         {
             // Undone in reverse order, each processor given the source strings as it saw them on
             // export, so split parts are decoded on their own before they are joined.
+            var seenStrings = new IDictionary<string, string>[_processors.Length];
+            for (var i = 0; i < _processors.Length; i++)
+                seenStrings[i] = i == 0
+                    ? sourceStrings
+                    : _processors[i - 1].EnumerateResourceValues(seenStrings[i - 1]).ToDictionary(pair => pair.Key, pair => pair.Value);
             for (var i = _processors.Length - 1; i >= 0; i--)
-            {
-                var seenStrings = sourceStrings.AsEnumerable();
-                for (var j = 0; j < i; j++)
-                    seenStrings = _processors[j].EnumerateResourceValues(seenStrings);
-                values = _processors[i].EnumerateTableValues(values, seenStrings.ToDictionary(pair => pair.Key, pair => pair.Value));
-            }
+                values = _processors[i].EnumerateTableValues(values, seenStrings[i]);
 
             return values;
         }
