@@ -4,8 +4,9 @@ using System.Linq;
 namespace Res.Converter.KeyValueProcessors
 {
     /// <summary>
-    /// Composite that chains processors in constructor order. Each result is lazy and feeds the
-    /// next, so no processor runs until the final sequence is enumerated.
+    /// Composite that chains processors in constructor order for resource values and in reverse
+    /// order for table values. Each result is lazy and feeds the next; only the source strings
+    /// each processor saw on export are built up front.
     /// </summary>
     public class KeyValueProcessors : IKeyValueProcessor
     {
