@@ -10,7 +10,7 @@ namespace Res.Converter.KeyValueProcessors
     public class EmptyValuesProcessor : IKeyValueProcessor
     {
         public IEnumerable<KeyValuePair<string, string>> EnumerateResourceValues(IEnumerable<KeyValuePair<string, string>> values) =>
-            values.Where<KeyValuePair<string, string>>(pair => !string.IsNullOrWhiteSpace(pair.Value));
+            values.Where(pair => !string.IsNullOrWhiteSpace(pair.Value));
 
         public IEnumerable<KeyValuePair<string, string>> EnumerateTableValues(IEnumerable<KeyValuePair<string, string>> values,
             IDictionary<string, string> sourceStrings) => values;

@@ -10,12 +10,12 @@ namespace Res.Converter.KeyValueProcessors
     public class RefKeyProcessor : IKeyValueProcessor
     {
         public IEnumerable<KeyValuePair<string, string>> EnumerateResourceValues(IEnumerable<KeyValuePair<string, string>> values) =>
-            values.Where<KeyValuePair<string, string>>(pair => !HasRefKey(pair.Value));
+            values.Where(pair => !HasRefKey(pair.Value));
 
         public IEnumerable<KeyValuePair<string, string>> EnumerateTableValues(IEnumerable<KeyValuePair<string, string>> values,
             IDictionary<string, string> sourceStrings)
         {
-            var valuesWithKeyRef = sourceStrings.Where<KeyValuePair<string, string>>(pair => HasRefKey(pair.Value));
+            var valuesWithKeyRef = sourceStrings.Where(pair => HasRefKey(pair.Value));
             // Reference entries come from source, not the table, so every language file receives
             // them unchanged and appended after the translated rows.
             return values.Concat(valuesWithKeyRef);

@@ -52,7 +52,7 @@ namespace Res.Converter.KeyValueProcessors
         {
             // Placeholders are rebuilt from source text, never from the table, so decoding depends
             // on source match order staying the same as at export.
-            var sourceWithParams = sourceStrings.Where<KeyValuePair<string, string>>(pair => HasParamExpr(pair.Value))
+            var sourceWithParams = sourceStrings.Where(pair => HasParamExpr(pair.Value))
                 .ToDictionary(pair => pair.Key, pair => pair.Value);
             if (sourceWithParams.Count == 0)
             {
