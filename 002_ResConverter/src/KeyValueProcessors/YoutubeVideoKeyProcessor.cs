@@ -23,8 +23,8 @@ namespace Res.Converter.KeyValueProcessors
 
                 // Each part gets key "Key|count|index"; for "a;x;b;y" that is Key|2|0 = "x" and
                 // Key|2|1 = "y". The whole value is no longer emitted.
-                foreach (var small in videoObject.TranslationParts)
-                    yield return new KeyValuePair<string, string>(small.Key, small.Value);
+                foreach (var part in videoObject.TranslationParts)
+                    yield return part;
             }
         }
 
@@ -33,7 +33,7 @@ namespace Res.Converter.KeyValueProcessors
         {
             // Objects are built from source strings, so sections and the untranslated items of
             // each pair come from source, not the table.
-            context ctx = default;
+            Context ctx = default;
             EnumerateSources(sourceStrings, ref ctx);
 
             foreach (var pair in values)
@@ -48,27 +48,27 @@ namespace Res.Converter.KeyValueProcessors
 
             // Objects are emitted after all rows have been consumed, so their text contains every
             // part update. Parts with no matching row keep the source text.
-            foreach (var videoObj in ctx.videoObjects)
+            foreach (var videoObj in ctx.VideoObjects)
                 yield return new KeyValuePair<string, string>(videoObj.Key, videoObj.ToString());
         }
 
-        private void EnumerateSources(IDictionary<string, string> sourceStrings, ref context ctx)
+        private void EnumerateSources(IDictionary<string, string> sourceStrings, ref Context ctx)
         {
-            ctx.videoObjects =
+            ctx.VideoObjects =
                 sourceStrings.Select(VideoObject.TryCreate).Where(vo => vo != null)
                     .ToList();
         }
 
-        private bool TryUpdateObject(KeyValuePair<string, string> pair, ref context ctx)
+        private bool TryUpdateObject(KeyValuePair<string, string> pair, ref Context ctx)
         {
-            if (ctx.videoObjects.Count == 0)
+            if (ctx.VideoObjects.Count == 0)
             {
                 return false;
             }
 
-            foreach (var keyValuePair in ctx.videoObjects)
+            foreach (var videoObject in ctx.VideoObjects)
             {
-                if (keyValuePair.TryUpdate(pair))
+                if (videoObject.TryUpdate(pair))
                     return true;
             }
 
@@ -143,9 +143,9 @@ namespace Res.Converter.KeyValueProcessors
             }
         }
 
-        private struct context
+        private struct Context
         {
-            public List<VideoObject> videoObjects;
+            public List<VideoObject> VideoObjects;
         }
 
         #endregion
