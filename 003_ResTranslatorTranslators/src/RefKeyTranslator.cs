@@ -17,12 +17,12 @@ namespace Res.Translator.Translators
             if (string.IsNullOrEmpty(text))
                 return text;
 
-            var p = text.Trim();
-            if (p.StartsWith('{') && p.EndsWith('}'))
+            var trimmedText = text.Trim();
+            if (trimmedText.StartsWith('{') && trimmedText.EndsWith('}'))
             {
-                p = p.Trim('{', '}');
+                trimmedText = trimmedText.Trim('{', '}');
                 // Nested braces or spaces mean the text is not a bare key, so it gets translated.
-                if (!(p.Contains('{') || p.Contains('}') || p.Contains(' ')))
+                if (!(trimmedText.Contains('{') || trimmedText.Contains('}') || trimmedText.Contains(' ')))
                     return text;
             }
 
