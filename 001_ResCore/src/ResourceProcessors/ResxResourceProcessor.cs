@@ -39,8 +39,8 @@ public class ResxResourceProcessor : IResourceProcessor
         {
             // Unlike source reading, empty strings are kept here; only null values are dropped.
             if (entry.Value is not null)
-        {
-            existingTranslations.Add(entry.Key.ToString(), entry.Value.ToString());
+            {
+                existingTranslations.Add(entry.Key.ToString(), entry.Value.ToString());
             }
         }
         
