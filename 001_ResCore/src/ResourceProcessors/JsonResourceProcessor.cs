@@ -88,13 +88,13 @@ public class JsonResourceProcessor : IResourceProcessor
 
     private class Writer : IResourceWriter
     {
-        private readonly string translationFile;
-        private readonly JObject obj;
+        private readonly string _translationFile;
+        private readonly JObject _root;
 
         public Writer(string translationFile)
         {
-            this.translationFile = translationFile;
-            obj = new JObject();
+            _translationFile = translationFile;
+            _root = new JObject();
         }
 
         public void AddTranslation(string resourceId, string translation)
@@ -110,7 +110,7 @@ public class JsonResourceProcessor : IResourceProcessor
             if (keys.Any(string.IsNullOrWhiteSpace))
                 return;
             
-            var o = obj;
+            var o = _root;
             for (var i = 0; i < keys.Length - 1; i++)
             {
                 var key = keys[i];
@@ -285,12 +285,12 @@ public class JsonResourceProcessor : IResourceProcessor
         {
             // Output is written only on Dispose, replacing the whole file with the translations
             // added through this writer.
-            using var fileWriter = File.CreateText(translationFile);
+            using var fileWriter = File.CreateText(_translationFile);
             using var writer = new JsonTextWriter(fileWriter)
             {
                 Formatting = Formatting.Indented
             };
-            obj.WriteTo(writer);
+            _root.WriteTo(writer);
         }
     }
 }
